@@ -1,0 +1,34 @@
+/*
+ * Shows the product name with a shortened assembly version, and stores that version in the static
+ * VersionNumber for other code to read.
+ */
+using System;
+using System.CodeDom.Compiler;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using System.Windows.Media.Animation;
+
+namespace TorpedoUltimate
+{
+    public partial class SplashScreen : Window
+    {
+        public static string VersionNumber;
+
+        public SplashScreen()
+        {
+            this.InitializeComponent();
+            VersionNumber = Assembly.GetExecutingAssembly().GetName().Version.ToString().TrimEnd('0').TrimEnd('.').TrimEnd('0').TrimEnd('.');
+            this.TBProductName.Text = string.Concat(new string[]
+            {
+                "Torpedo",
+                Environment.NewLine,
+                "Ultimate",
+                Environment.NewLine,
+                " ",
+                VersionNumber
+            });
+        }
+    }
+}
