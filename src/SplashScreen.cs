@@ -1,6 +1,6 @@
 /*
  * Shows the product name with a shortened assembly version, and stores that version in the static
- * VersionNumber for other code to read.
+ * VersionNumber for other code to read, beside the machine id in CIdentifier.
  */
 using System;
 using System.CodeDom.Compiler;
@@ -15,11 +15,13 @@ namespace TorpedoUltimate
     public partial class SplashScreen : Window
     {
         public static string VersionNumber;
+        public static string CIdentifier;
 
         public SplashScreen()
         {
             this.InitializeComponent();
             VersionNumber = Assembly.GetExecutingAssembly().GetName().Version.ToString().TrimEnd('0').TrimEnd('.').TrimEnd('0').TrimEnd('.');
+            CIdentifier = new PreFunctions().GetMyId();
             this.TBProductName.Text = string.Concat(new string[]
             {
                 "Torpedo",
