@@ -167,16 +167,16 @@ namespace TorpedoUltimate
                 // Splits the ignore list on '|': "pdf|jpg" gives ["pdf", "jpg"], and an empty box
                 // gives one empty entry.
                 string[] array = Regex.Split(InputExtensions, "\\|", RegexOptions.IgnoreCase);
-                // Each entry is the whole matched text, not just the captured group. The
+                // Each entry is the captured address, without href= and its quotes. The
                 // non-greedy pattern ends each match at the first closing quote.
-                closure2.Links = Regex.Matches(text, "href=\\\"(.*?)\\\"", RegexOptions.IgnoreCase).Cast<Match>().Select(m => m.Value).ToList<string>();
+                closure2.Links = Regex.Matches(text, "href=\\\"(.*?)\\\"", RegexOptions.IgnoreCase).Cast<Match>().Select(m => m.Groups[1].Value).ToList<string>();
                 // j advances only when nothing was removed, because a removal shifts the next link
                 // into slot j. With [a, b, c] and b ignored, j stays 1 and c is tested next.
                 for (int j = 0; j < closure2.Links.Count; )
                 {
                     if (array.Contains(closure2.Links[j].Split(new char[]
                     {
-                        '/'
+                        '.'
                     }).Last<string>()))
                     {
                         // Remove deletes the first equal entry, which is the one at j: any equal
