@@ -20,7 +20,9 @@ namespace TorpedoUltimate
         public SplashScreen()
         {
             this.InitializeComponent();
-            VersionNumber = Assembly.GetExecutingAssembly().GetName().Version.ToString().TrimEnd('0').TrimEnd('.').TrimEnd('0').TrimEnd('.');
+            // Drops a zero revision, then a zero build: 1.2.0.0 shows as 1.2, 1.2.0.10 in full.
+            Version AssemblyVersion = Assembly.GetExecutingAssembly().GetName().Version;
+            VersionNumber = AssemblyVersion.ToString(AssemblyVersion.Revision != 0 ? 4 : AssemblyVersion.Build != 0 ? 3 : 2);
             CIdentifier = new PreFunctions().GetMyId();
             this.TBProductName.Text = string.Concat(new string[]
             {
