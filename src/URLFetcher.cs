@@ -4,8 +4,8 @@
  * downloads the page, extracts href matches, filters and de-duplicates them, then adds them one at
  * a time. The worker never touches controls directly: each UI change goes through
  * Dispatcher.Invoke with a small context object, and StatusUpdateContext.NextIndex is the state
- * the two threads share. FlagStop is the only signal from the UI to the worker, and StoppedImport
- * is the one path that returns the window to idle.
+ * the two threads share. FlagStop and FetchThread are the signals from the UI to the worker, and
+ * StoppedImport is the one path that returns the window to idle.
  */
 using System;
 using System.IO;
@@ -29,6 +29,11 @@ namespace TorpedoUltimate
         /// adding each row.
         /// </summary>
         private bool FlagStop;
+        /// <summary>
+        /// The worker of the latest run. A worker left over from a Stopped run sees that it is no
+        /// longer this one, and adds and reports nothing more.
+        /// </summary>
+        private Thread FetchThread;
         private PreFunctions PFob = new PreFunctions();
 
         public URLFetcher()
@@ -96,12 +101,13 @@ namespace TorpedoUltimate
                 closure.InputURL = this.TBUrl.Text;
                 closure.InputExtensions = this.TBExtension_ignore.Text;
                 // The prompt appears only when the text contains neither "http" nor "www". The
-                // method then returns and no thread starts.
+                // window then returns to idle and no thread starts.
                 if (!closure.InputURL.Contains("http"))
                 {
                     if (!closure.InputURL.Contains("www"))
                     {
                         MessageBoxResult val = MessageBox.Show("URL didn't contains \"www\" or \"http\". Any way program will add \"www\" and \"http. Please double check all URL and parameter to avoid any error.", this.Title, MessageBoxButton.OK, MessageBoxImage.Question);
+                        this.StoppedImport("URL didn't contain \"www\" or \"http\".", Brushes.Red);
                         return;
                     }
                 }
@@ -128,6 +134,7 @@ namespace TorpedoUltimate
                 // A background thread doesn't keep the process alive, so closing the app during a
                 // run ends the fetch.
                 thread.IsBackground = true;
+                this.FetchThread = thread;
                 thread.Start();
             }
         }
@@ -211,7 +218,7 @@ namespace TorpedoUltimate
                 // Keeps the first occurrence of each link, so the grid follows the order of first
                 // appearance in the page.
                 closure2.Links = closure2.Links.Distinct<string>().ToList<string>();
-                while (closure.NextIndex < closure2.Links.Count && !this.FlagStop)
+                while (closure.NextIndex < closure2.Links.Count && !this.FlagStop && this.FetchThread == Thread.CurrentThread)
                 {
                     this.Dispatcher.Invoke(new Action(closure2.ShowLinkCount));
                     // Paces additions at about 200 ms each, so 50 links take roughly 10 seconds.
@@ -219,8 +226,11 @@ namespace TorpedoUltimate
                     closure.NextIndex++;
                 }
                 // NextIndex now equals the number of rows added: with 8 links and a Stop after 3,
-                // the message reports 3.
-                this.StoppedImport("Total " + closure.NextIndex + " URL(s) has been added successffully.", Brushes.Green);
+                // the message reports 3. A worker that a newer run replaced leaves the status to it.
+                if (this.FetchThread == Thread.CurrentThread)
+                {
+                    this.StoppedImport("Total " + closure.NextIndex + " URL(s) has been added successffully.", Brushes.Green);
+                }
                 return;
             }
             finally
