@@ -44,7 +44,7 @@ namespace TorpedoUltimate
                 LbTrial.Visibility = System.Windows.Visibility.Visible;
             }
 
-            GifProcessing.Visibility = System.Windows.Visibility.Visible;
+            GifProcessing.Visibility = System.Windows.Visibility.Hidden;
         }
 
         private void HelpNavigate(object sender, RequestNavigateEventArgs e)
