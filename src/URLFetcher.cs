@@ -17,7 +17,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using System.Windows.Threading;
 using Microsoft.Win32;
 
 namespace TorpedoUltimate
@@ -106,7 +105,7 @@ namespace TorpedoUltimate
                 {
                     if (!closure.InputURL.Contains("www"))
                     {
-                        MessageBoxResult val = MessageBox.Show("URL didn't contains \"www\" or \"http\". Any way program will add \"www\" and \"http. Please double check all URL and parameter to avoid any error.", this.Title, MessageBoxButton.OK, MessageBoxImage.Question);
+                        MessageBox.Show("URL didn't contains \"www\" or \"http\". Any way program will add \"www\" and \"http. Please double check all URL and parameter to avoid any error.", this.Title, MessageBoxButton.OK, MessageBoxImage.Question);
                         this.StoppedImport("URL didn't contain \"www\" or \"http\".", Brushes.Red);
                         return;
                     }
@@ -176,20 +175,17 @@ namespace TorpedoUltimate
                 string[] array = Regex.Split(InputExtensions, "\\|", RegexOptions.IgnoreCase);
                 // Each entry is the captured address, without href= and its quotes. The
                 // non-greedy pattern ends each match at the first closing quote.
-                closure2.Links = Regex.Matches(text, "href=\\\"(.*?)\\\"", RegexOptions.IgnoreCase).Cast<Match>().Select(m => m.Groups[1].Value).ToList<string>();
+                closure2.Links = Regex.Matches(text, "href=\\\"(.*?)\\\"", RegexOptions.IgnoreCase).Cast<Match>().Select(m => m.Groups[1].Value).ToList();
                 // j advances only when nothing was removed, because a removal shifts the next link
                 // into slot j. With [a, b, c] and b ignored, j stays 1 and c is tested next.
                 for (int j = 0; j < closure2.Links.Count; )
                 {
-                    if (array.Contains(closure2.Links[j].Split(new char[]
-                    {
-                        '.'
-                    }).Last<string>()))
+                    if (array.Contains(closure2.Links[j].Split('.').Last()))
                     {
                         // Remove deletes the first equal entry, which is the one at j: any equal
                         // entry earlier in the list would already have been removed by the same
                         // test.
-                        bool flag = closure2.Links.Remove(closure2.Links[j]);
+                        closure2.Links.Remove(closure2.Links[j]);
                     }
                     else
                     {
@@ -207,7 +203,7 @@ namespace TorpedoUltimate
                         Uri linkUri;
                         if (!Uri.TryCreate(closure2.Links[k], UriKind.Absolute, out linkUri) || linkUri.Host != input)
                         {
-                            bool flag2 = closure2.Links.Remove(closure2.Links[k]);
+                            closure2.Links.Remove(closure2.Links[k]);
                         }
                         else
                         {
@@ -217,7 +213,7 @@ namespace TorpedoUltimate
                 }
                 // Keeps the first occurrence of each link, so the grid follows the order of first
                 // appearance in the page.
-                closure2.Links = closure2.Links.Distinct<string>().ToList<string>();
+                closure2.Links = closure2.Links.Distinct().ToList();
                 while (closure.NextIndex < closure2.Links.Count && !this.FlagStop && this.FetchThread == Thread.CurrentThread)
                 {
                     this.Dispatcher.Invoke(new Action(closure2.ShowLinkCount));
@@ -259,15 +255,14 @@ namespace TorpedoUltimate
         {
             if (this.DataGridSite.Items.Count == 0)
             {
-                MessageBoxResult val = MessageBox.Show("Nothing has been added. \nPlease add URL before you export.", this.Title, MessageBoxButton.OK, MessageBoxImage.Hand);
+                MessageBox.Show("Nothing has been added. \nPlease add URL before you export.", this.Title, MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
             }
             SaveFileDialog val2 = new SaveFileDialog();
             val2.Filter = "Text File(*.txt)|*.txt|Excel File(*.csv)|*.csv";
             val2.Title = "Export URL";
             val2.FileName = "URL_List";
-            bool? flag = val2.ShowDialog();
-            if (flag == true)
+            if (val2.ShowDialog() == true)
             {
                 // Overwrites the chosen file. It writes one line per row, with fields joined by "
                 // , " in the order URL, BaseURL, Time, Source, SrNo, whichever filter was picked.
@@ -314,7 +309,7 @@ namespace TorpedoUltimate
             URLFetcher.SortingContext closure = new URLFetcher.SortingContext();
             closure.Owner = this;
             closure.sender = sender;
-            DispatcherOperation val = this.Dispatcher.BeginInvoke(new Action(closure.ApplySort));
+            this.Dispatcher.BeginInvoke(new Action(closure.ApplySort));
         }
 
         private void ImageInfo_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
@@ -358,14 +353,11 @@ namespace TorpedoUltimate
                 DataG dataG = new DataG();
                 // Serial numbers start at one: NextIndex 2 of 7 links gives SrNo "3" and the
                 // status "URL Added: 3/7".
-                int e = this.Context.NextIndex + 1;
-                dataG.SrNo = "" + e;
+                dataG.SrNo = "" + (this.Context.NextIndex + 1);
                 dataG.URL = Links[this.Context.NextIndex];
-                int num = items.Add(dataG);
+                items.Add(dataG);
                 this.Context.Owner.LBURLAddingStatus.Foreground = Brushes.Green;
-                TextBlock lBURLAddingStatus = this.Context.Owner.LBURLAddingStatus;
-                e = this.Context.NextIndex + 1;
-                lBURLAddingStatus.Text = "URL Added: " + e + "/" + this.Links.Count;
+                this.Context.Owner.LBURLAddingStatus.Text = "URL Added: " + (this.Context.NextIndex + 1) + "/" + this.Links.Count;
             }
         }
 
