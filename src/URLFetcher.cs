@@ -75,9 +75,9 @@ namespace TorpedoUltimate
 
         private void BTURLAdd_Click(object sender, RoutedEventArgs e)
         {
-            URLFetcher.UrlFetchRequest closure = new URLFetcher.UrlFetchRequest();
+            UrlFetchRequest Request = new UrlFetchRequest();
 
-            closure.Owner = this;
+            Request.Owner = this;
             // The same button starts and stops a run, chosen by its caption: "Stop" means a run is
             // active.
             if (string.Compare(this.TBBTURLAdd.Text, "Stop") == 0)
@@ -97,13 +97,13 @@ namespace TorpedoUltimate
                 this.ImgBTURLAdd.Source = new BitmapImage(new Uri("/Images/Button77.png", UriKind.Relative));
                 this.TBBTURLAdd.Text = "Stop";
                 this.LBURLAddingStatus.Visibility = Visibility.Visible;
-                closure.InputURL = this.TBUrl.Text;
-                closure.InputExtensions = this.TBExtension_ignore.Text;
+                Request.InputURL = this.TBUrl.Text;
+                Request.InputExtensions = this.TBExtension_ignore.Text;
                 // The prompt appears only when the text contains neither "http" nor "www". The
                 // window then returns to idle and no thread starts.
-                if (!closure.InputURL.Contains("http"))
+                if (!Request.InputURL.Contains("http"))
                 {
-                    if (!closure.InputURL.Contains("www"))
+                    if (!Request.InputURL.Contains("www"))
                     {
                         MessageBox.Show("URL didn't contains \"www\" or \"http\". Any way program will add \"www\" and \"http. Please double check all URL and parameter to avoid any error.", this.Title, MessageBoxButton.OK, MessageBoxImage.Question);
                         this.StoppedImport("URL didn't contain \"www\" or \"http\".", Brushes.Red);
@@ -113,11 +113,11 @@ namespace TorpedoUltimate
                 // IsChecked is a nullable bool, so an indeterminate check box counts as unchecked.
                 if (this.CBoxMtchURL.IsChecked == true)
                 {
-                    closure.MatchURL = true;
+                    Request.MatchURL = true;
                 }
                 else
                 {
-                    closure.MatchURL = false;
+                    Request.MatchURL = false;
                 }
                 this.GifProcessing.Visibility = Visibility.Visible;
                 this.LBURLAddingStatus.Text = "Please wait, Adding url...";
@@ -129,7 +129,7 @@ namespace TorpedoUltimate
                     return;
                 }
                 this.GroupBoxMain.IsEnabled = false;
-                Thread thread = new Thread(closure.RunFetch);
+                Thread thread = new Thread(Request.RunFetch);
                 // A background thread doesn't keep the process alive, so closing the app during a
                 // run ends the fetch.
                 thread.IsBackground = true;
@@ -144,48 +144,48 @@ namespace TorpedoUltimate
         /// </summary>
         private void FetchAndAddUrls(string InputURL, string InputExtensions, bool MatchURL)
         {
-            URLFetcher.StatusUpdateContext closure = new URLFetcher.StatusUpdateContext();
-            closure.Owner = this;
+            StatusUpdateContext StatusContext = new StatusUpdateContext();
+            StatusContext.Owner = this;
             // NextIndex counts the rows added so far and is also the index of the next link to
             // add.
-            closure.NextIndex = 0;
+            StatusContext.NextIndex = 0;
             WebClient webClient = new WebClient();
             try
             {
-                URLFetcher.LinkCountStatusContext closure2 = new URLFetcher.LinkCountStatusContext();
-                closure2.Context = closure;
+                LinkCountStatusContext LinkContext = new LinkCountStatusContext();
+                LinkContext.Context = StatusContext;
                 webClient.Headers.Add(HttpRequestHeader.UserAgent, "OLA");
                 webClient.Headers.Add(HttpRequestHeader.Cookie, "Test");
                 webClient.Proxy = App.Runtime.ProxyHolder.Proxy;
-                string text;
+                string Page;
                 try
                 {
                     // Any download exception, a malformed address included, becomes a red status
                     // message. The finally block still disposes the client.
-                    text = webClient.DownloadString(InputURL);
+                    Page = webClient.DownloadString(InputURL);
                 }
                 catch (Exception)
                 {
                     this.StoppedImport("This URL is not valid, please correct it.  ", Brushes.Red);
                     return;
                 }
-                this.Dispatcher.Invoke(new Action(closure2.Context.ShowAddingStatus));
+                this.Dispatcher.Invoke(new Action(LinkContext.Context.ShowAddingStatus));
                 // Splits the ignore list on '|': "pdf|jpg" gives ["pdf", "jpg"], and an empty box
                 // gives one empty entry.
-                string[] array = Regex.Split(InputExtensions, "\\|", RegexOptions.IgnoreCase);
+                string[] IgnoredExtensions = Regex.Split(InputExtensions, "\\|", RegexOptions.IgnoreCase);
                 // Each entry is the captured address, without href= and its quotes. The
                 // non-greedy pattern ends each match at the first closing quote.
-                closure2.Links = Regex.Matches(text, "href=\\\"(.*?)\\\"", RegexOptions.IgnoreCase).Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+                LinkContext.Links = Regex.Matches(Page, "href=\\\"(.*?)\\\"", RegexOptions.IgnoreCase).Cast<Match>().Select(m => m.Groups[1].Value).ToList();
                 // j advances only when nothing was removed, because a removal shifts the next link
                 // into slot j. With [a, b, c] and b ignored, j stays 1 and c is tested next.
-                for (int j = 0; j < closure2.Links.Count; )
+                for (int j = 0; j < LinkContext.Links.Count; )
                 {
-                    if (array.Contains(closure2.Links[j].Split('.').Last()))
+                    if (IgnoredExtensions.Contains(LinkContext.Links[j].Split('.').Last()))
                     {
                         // Remove deletes the first equal entry, which is the one at j: any equal
                         // entry earlier in the list would already have been removed by the same
                         // test.
-                        closure2.Links.Remove(closure2.Links[j]);
+                        LinkContext.Links.Remove(LinkContext.Links[j]);
                     }
                     else
                     {
@@ -197,13 +197,13 @@ namespace TorpedoUltimate
                 {
                     // A link is kept only if it parses as an absolute URI whose Host equals the
                     // input's Host exactly, so a subdomain counts as a different site.
-                    string input = new Uri(InputURL).Host;
-                    for (int k = 0; k < closure2.Links.Count; )
+                    string InputHost = new Uri(InputURL).Host;
+                    for (int k = 0; k < LinkContext.Links.Count; )
                     {
                         Uri linkUri;
-                        if (!Uri.TryCreate(closure2.Links[k], UriKind.Absolute, out linkUri) || linkUri.Host != input)
+                        if (!Uri.TryCreate(LinkContext.Links[k], UriKind.Absolute, out linkUri) || linkUri.Host != InputHost)
                         {
-                            closure2.Links.Remove(closure2.Links[k]);
+                            LinkContext.Links.Remove(LinkContext.Links[k]);
                         }
                         else
                         {
@@ -213,19 +213,19 @@ namespace TorpedoUltimate
                 }
                 // Keeps the first occurrence of each link, so the grid follows the order of first
                 // appearance in the page.
-                closure2.Links = closure2.Links.Distinct().ToList();
-                while (closure.NextIndex < closure2.Links.Count && !this.FlagStop && this.FetchThread == Thread.CurrentThread)
+                LinkContext.Links = LinkContext.Links.Distinct().ToList();
+                while (StatusContext.NextIndex < LinkContext.Links.Count && !this.FlagStop && this.FetchThread == Thread.CurrentThread)
                 {
-                    this.Dispatcher.Invoke(new Action(closure2.ShowLinkCount));
+                    this.Dispatcher.Invoke(new Action(LinkContext.AddNextLink));
                     // Paces additions at about 200 ms each, so 50 links take roughly 10 seconds.
                     Thread.Sleep(200);
-                    closure.NextIndex++;
+                    StatusContext.NextIndex++;
                 }
                 // NextIndex now equals the number of rows added: with 8 links and a Stop after 3,
                 // the message reports 3. A worker that a newer run replaced leaves the status to it.
                 if (this.FetchThread == Thread.CurrentThread)
                 {
-                    this.StoppedImport("Total " + closure.NextIndex + " URL(s) has been added successffully.", Brushes.Green);
+                    this.StoppedImport("Total " + StatusContext.NextIndex + " URL(s) has been added successffully.", Brushes.Green);
                 }
                 return;
             }
@@ -244,11 +244,11 @@ namespace TorpedoUltimate
         /// </summary>
         private void StoppedImport(string message, Brush StatusColour)
         {
-            URLFetcher.ImportStatusContext closure = new URLFetcher.ImportStatusContext();
-            closure.Owner = this;
-            closure.StatusColour = StatusColour;
-            closure.message = message;
-            this.Dispatcher.Invoke(new Action(closure.ApplyImportStatus));
+            ImportStatusContext ImportStatus = new ImportStatusContext();
+            ImportStatus.Owner = this;
+            ImportStatus.StatusColour = StatusColour;
+            ImportStatus.message = message;
+            this.Dispatcher.Invoke(new Action(ImportStatus.ApplyImportStatus));
         }
 
         private void MenuExportURL_Click(object sender, RoutedEventArgs e)
@@ -258,15 +258,15 @@ namespace TorpedoUltimate
                 MessageBox.Show("Nothing has been added. \nPlease add URL before you export.", this.Title, MessageBoxButton.OK, MessageBoxImage.Hand);
                 return;
             }
-            SaveFileDialog val2 = new SaveFileDialog();
-            val2.Filter = "Text File(*.txt)|*.txt|Excel File(*.csv)|*.csv";
-            val2.Title = "Export URL";
-            val2.FileName = "URL_List";
-            if (val2.ShowDialog() == true)
+            SaveFileDialog SaveDialog = new SaveFileDialog();
+            SaveDialog.Filter = "Text File(*.txt)|*.txt|Excel File(*.csv)|*.csv";
+            SaveDialog.Title = "Export URL";
+            SaveDialog.FileName = "URL_List";
+            if (SaveDialog.ShowDialog() == true)
             {
                 // Overwrites the chosen file. It writes one line per row, with fields joined by "
                 // , " in the order URL, BaseURL, Time, Source, SrNo, whichever filter was picked.
-                StreamWriter streamWriter = new StreamWriter(val2.FileName);
+                StreamWriter streamWriter = new StreamWriter(SaveDialog.FileName);
                 for (int j = 0; j < this.DataGridSite.Items.Count; j++)
                 {
                     streamWriter.WriteLine(string.Concat(new string[]
@@ -306,10 +306,10 @@ namespace TorpedoUltimate
         {
             // Sorting fires before the grid reorders its rows, so BeginInvoke queues SrNoAdjust to
             // run after the sort is applied.
-            URLFetcher.SortingContext closure = new URLFetcher.SortingContext();
-            closure.Owner = this;
-            closure.sender = sender;
-            this.Dispatcher.BeginInvoke(new Action(closure.ApplySort));
+            SortingContext Sorting = new SortingContext();
+            Sorting.Owner = this;
+            Sorting.sender = sender;
+            this.Dispatcher.BeginInvoke(new Action(Sorting.ApplySort));
         }
 
         private void ImageInfo_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
@@ -346,8 +346,8 @@ namespace TorpedoUltimate
         internal sealed class LinkCountStatusContext
         {
             public System.Collections.Generic.List<string> Links;
-            public URLFetcher.StatusUpdateContext Context;
-            internal void ShowLinkCount()
+            public StatusUpdateContext Context;
+            internal void AddNextLink()
             {
                 System.Collections.IList items = this.Context.Owner.DataGridSite.Items;
                 DataG dataG = new DataG();
