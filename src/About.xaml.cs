@@ -56,12 +56,12 @@ namespace TorpedoUltimate
                 // instead of being treated as an executable path.
                 ProcessStartInfo ProcessInfo = new ProcessStartInfo("https://torpedo-docs.example/docs/cat/1?signal=" + SplashScreen.CIdentifier);
                 ProcessInfo.UseShellExecute = true;
-                Process ProcessStart = Process.Start(ProcessInfo);
+                Process.Start(ProcessInfo);
                 e.Handled = true;
             }
             catch
             {
-                MessageBoxResult messageBox = System.Windows.MessageBox.Show(this, "Не удалось перейти по ссылке", MainWindow.GTitle + " - Ошибка перехода по ссылке", MessageBoxButton.OK, MessageBoxImage.Error);
+                System.Windows.MessageBox.Show(this, "Не удалось перейти по ссылке", MainWindow.GTitle + " - Ошибка перехода по ссылке", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
  
@@ -69,7 +69,7 @@ namespace TorpedoUltimate
         {
             // A right-click on the version label copies a fixed prefix followed by PFob.GetMyId().
             Clipboard.SetText("Torpedo-58 - " + PFob.GetMyId());
-            MessageBoxResult messageBox = System.Windows.MessageBox.Show(this, "Идентификатор скопирован в буфер обмена!", MainWindow.GTitle, MessageBoxButton.OK, MessageBoxImage.Information);
+            System.Windows.MessageBox.Show(this, "Идентификатор скопирован в буфер обмена!", MainWindow.GTitle, MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
 
@@ -81,7 +81,7 @@ namespace TorpedoUltimate
         {             
             ProcessStartInfo ProcessInfo = new ProcessStartInfo(e.Uri.AbsoluteUri);            
             ProcessInfo.UseShellExecute = true;
-            Process ProcessStart = Process.Start(ProcessInfo);
+            Process.Start(ProcessInfo);
             e.Handled = true;
         }
 
